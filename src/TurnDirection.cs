@@ -1,0 +1,4 @@
+public enum TurnDirection {
+	Left,
+	Right
+}
