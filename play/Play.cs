@@ -14,6 +14,8 @@ public static class Play
 		string line;
 		while ((line = Console.ReadLine ()) != null && Execute (line)) {
 		}
+		// Unity writes PlayerPrefs when the app quits.
+		PlayerPrefs.Save ();
 	}
 
 	public static void Start ()

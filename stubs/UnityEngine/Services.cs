@@ -131,9 +131,9 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-		// Tests point it at a temporary folder.
+		// Made when asked for, as on a phone; tests point it at a temporary folder.
 		public static string persistentDataPath {
-			get { return dataFolder; }
+			get { return Directory.CreateDirectory (dataFolder).FullName; }
 			set { dataFolder = value; }
 		}
 
@@ -149,7 +149,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
-		static string loadedFrom;
+		internal static string loadedFrom;
 
 		static string File { get { return Path.Combine (Application.persistentDataPath, "prefs.txt"); } }
 
@@ -176,7 +176,6 @@ namespace UnityEngine
 
 		public static void Save ()
 		{
-			Directory.CreateDirectory (Application.persistentDataPath);
 			System.IO.File.WriteAllLines (File, Values.Select (p => p.Key + "\t" + p.Value));
 		}
 	}
