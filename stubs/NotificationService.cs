@@ -12,7 +12,7 @@ namespace com.renlaro.notification
 		public static void addNotificationSinceNow (string title, string message, int seconds, bool repeat)
 		{
 			var due = DateTime.Now.AddSeconds (seconds);
-			Console.WriteLine ("reminder at " + due.ToString ("yyyy-MM-dd HH:mm") + ": " + title + ": " + message);
+			Console.WriteLine ("reminder at " + due.ToString ("yyyy-MM-dd HH:mm:ss") + ": " + title + ": " + message);
 			Pending.Add (new KeyValuePair<DateTime, string> (due, message));
 		}
 

@@ -55,7 +55,9 @@ namespace UnityEngine
 					CopyFields ((Component)pair.Key, (Component)pair.Value, copies);
 				}
 			}
-			Engine.Activate (go);
+			if (Engine.InScene (go)) {
+				Engine.Activate (go);
+			}
 			return go as T;
 		}
 
@@ -164,8 +166,8 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance (type, true);
 			Attach (c);
-			if (Engine.InScene (this)) {
-				Engine.Activate (this);
+			if (c is MonoBehaviour && activeInHierarchy && Engine.InScene (this)) {
+				Engine.Wake ((MonoBehaviour)c);
 			}
 			return c;
 		}

@@ -63,8 +63,6 @@ namespace UnityEngine
 	{
 		float degrees;
 
-		public static Quaternion identity { get { return new Quaternion (); } }
-
 		public static Quaternion Euler (float x, float y, float z) { return new Quaternion { degrees = z }; }
 
 		public static Quaternion Euler (Vector3 euler) { return Euler (euler.x, euler.y, euler.z); }
@@ -163,7 +161,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1;
 		public static float deltaTime;
-		public static float time;
 	}
 
 	public static class Input
@@ -192,7 +189,7 @@ namespace UnityEngine
 		public static float dpi { get { return 440; } }
 	}
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { None, Escape }
 
 	public enum ForceMode2D { Force, Impulse }
 

@@ -88,8 +88,9 @@ namespace UnityEngine.UI
 			var verts = new List<UIVertex> ();
 			float advance = fontSize / 2f, x = 0, y = 0;
 			foreach (var c in value) {
-				for (int i = 0; i < 6; i++) {
-					verts.Add (new UIVertex { position = new Vector3 (x + (i == 1 || i == 2 || i == 3 ? advance : 0), y + (i >= 2 && i <= 4 ? fontSize : 0), 0) });
+				var quad = new[] { new Vector3 (x, y, 0), new Vector3 (x + advance, y, 0), new Vector3 (x + advance, y + fontSize, 0), new Vector3 (x, y + fontSize, 0) };
+				foreach (int corner in new[] { 0, 1, 2, 2, 3, 0 }) {
+					verts.Add (new UIVertex { position = quad [corner] });
 				}
 				x += advance;
 				if (c == '\n') {
