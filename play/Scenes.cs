@@ -1,7 +1,6 @@
 // The scenes, built in code with the game's own classes, as Unity's scene files would hold them.
 // Art is blank: clips and line prefabs are placeholders.
 using System;
-using System.IO;
 using System.Linq;
 using MadLevelManager;
 using UnityEngine;
@@ -132,9 +131,8 @@ public static class Scenes
 		manager.homeSprite = Make ("HomeSprite", canvas, typeof(MadSprite)).GetComponent<MadSprite> ();
 		var load = new GameObject ("LoadController", typeof(LoadController)).GetComponent<LoadController> ();
 		Button ("PlayButton", canvas, load.LoadLevelScene);
-		var levels = File.ReadLines (Path.Combine (AppContext.BaseDirectory, "levels.txt")).Select (l => l.Split ((char[])null, StringSplitOptions.RemoveEmptyEntries));
-		foreach (var level in levels.Where (l => l.Length > 1 && l [1] == "Level")) {
-			Button ("Level" + level [0], canvas, () => MadLevel.LoadLevelByName (level [0]));
+		foreach (var level in MadLevel.GetAllLevelNames (MadLevel.Type.Level)) {
+			Button ("Level" + level, canvas, () => MadLevel.LoadLevelByName (level));
 		}
 	}
 

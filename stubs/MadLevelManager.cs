@@ -71,6 +71,12 @@ namespace MadLevelManager
 			LoadLevelByName (currentLevelName);
 		}
 
+		// The names of the levels of a type in configuration order: the level select screen's buttons.
+		public static string[] GetAllLevelNames (Type levelType)
+		{
+			return Levels.Where (l => l.type == levelType).Select (l => l.name).ToArray ();
+		}
+
 		public static string GetNextLevelName ()
 		{
 			return After ().Select (l => l.name).FirstOrDefault ();
