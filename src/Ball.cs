@@ -89,9 +89,15 @@ public class Ball : MonoBehaviour {
 	}
 
 	public void Pause() {
-		savedVelocity = rigidbody2d.velocity;
-		savedAngularVelocity = rigidbody2d.angularVelocity;
-		// Going kinematic freezes the body; Resume puts back the saved velocities.
+		// A second pause finds the body kinematic and stopped, and keeps the first one's velocities.
+		if (!rigidbody2d.isKinematic) {
+			savedVelocity = rigidbody2d.velocity;
+			savedAngularVelocity = rigidbody2d.angularVelocity;
+		}
+		// A kinematic body still moves at its velocity, so both are cleared to freeze it; Resume
+		// puts back the saved velocities.
+		rigidbody2d.velocity = Vector2.zero;
+		rigidbody2d.angularVelocity = 0;
 		rigidbody2d.isKinematic = true;
 		spriteRender.enabled = false;
 	}

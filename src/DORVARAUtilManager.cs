@@ -33,6 +33,7 @@ public class DORVARAUtilManager : MonoBehaviour {
 		screenShot.ReadPixels(rect, 0, 0);
 		screenShot.Apply();
 		byte[] bytes = screenShot.EncodeToPNG();
+		Destroy(screenShot);
 		// Overwrites any existing file at fullPath.
 		File.WriteAllBytes(fullPath, bytes);
 		if (saveAction != null) {

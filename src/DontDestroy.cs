@@ -16,9 +16,9 @@ public class DontDestroy : MonoBehaviour {
 				as GameObject; 
 			IsHaveMusicBk = true;
 			clone.GetComponent<AudioSource> ().Play ();
+			// Only the instance that made the copy keeps it; on any other, clone is null.
+			DontDestroyOnLoad(clone);
 		}
-		// When a copy already exists, clone is null on this instance.
-		DontDestroyOnLoad(clone);
 	}
 	
 	// Update is called once per frame

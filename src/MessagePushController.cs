@@ -48,6 +48,7 @@ public class MessagePushController : MonoBehaviour
             } catch (Exception ex) {
                 Debug.LogWarning ("call android native notification failed:" + ex.ToString ());
             }
+            clazz.Dispose ();
         }
     }
 
@@ -142,6 +143,7 @@ public class MessagePushController : MonoBehaviour
             } catch (Exception ex) {
                 Debug.LogWarning ("cancel android native notification failed:" + ex.ToString ());
             }
+            clazz.Dispose ();
         }
     }
 }

@@ -68,9 +68,9 @@ public class Polygon : MonoBehaviour
             // Steps from 1 to min(5, sides)-1 away, and the loop repeats until the index differs
             // from the current one.
             int range = Random.Range (1, Mathf.Min (5, sides));
-            // C# % can be negative, and Abs folds it. For current 1, step 3 and 6 sides, the left
-            // branch gives |-2| = 2.
-            index = Random.value > 0.5f ? Mathf.Abs ((currentIndex + range) % sides) : Mathf.Abs ((currentIndex - range) % sides);
+            // Adding sides keeps the left step from going negative, so it wraps: for current 1,
+            // step 3 and 6 sides, the left branch gives 4.
+            index = Random.value > 0.5f ? Mathf.Abs ((currentIndex + range) % sides) : Mathf.Abs ((currentIndex - range + sides) % sides);
         }
         return index;
     }

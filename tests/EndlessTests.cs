@@ -14,11 +14,11 @@ public class EndlessTests : GameTest
 	public void G1_TheBallBouncesOnItsColourAndTapsTurnThePolygon ()
 	{
 		Start ();
-		var first = BallColor;
 		Bounce ();
 		Assert.Contains ("triggered....====Ball", output.ToString ());
 		Assert.Equal ("1", TextOf ("CountText").text);
-		Assert.NotEqual (first, BallColor);
+		// Sides repeat colours (A B A), so the new colour is another side's, not always another colour.
+		Assert.Contains (BallColor, Polygon.Instance.colors.Where ((c, i) => i != Polygon.Instance.currentIndex));
 
 		int sides = Polygon.Instance.sides, index = Polygon.Instance.currentIndex;
 		Run ("tap 100 960");
@@ -107,10 +107,11 @@ public class EndlessTests : GameTest
 		var ball = Ball.ShareInstance;
 		var body = ball.GetComponent<Rigidbody2D> ();
 		var velocity = body.velocity;
-		Run ("click PauseButton", "wait 0.5");
+		var position = ball.transform.position;
+		Run ("click PauseButton", "wait 0.5", "background", "foreground");
 		Assert.NotNull (GameObject.Find ("ResumePanel"));
 		Assert.False (ball.GetComponent<SpriteRenderer> ().enabled);
-		Assert.Equal (velocity.y, body.velocity.y);
+		Assert.Equal (position, ball.transform.position);
 		Run ("click ResumeButton");
 		Assert.Null (GameObject.Find ("ResumePanel"));
 		Assert.Equal (velocity.y - 9.81f / 60, body.velocity.y, 3);

@@ -88,6 +88,14 @@ public class LibraryTests : GameTest
 		Assert.True (DORVARAUtils.IsRetina ());
 		Assert.Equal (5, DORVARAUtils.ScreenSizeWithInch ());
 		Assert.True (DORVARAUtils.IsMobile ());
+
+		Screen.dpi = 0;
+		try {
+			Assert.Equal (0, DORVARAUtils.ScreenSizeWithInch ());
+			Assert.True (DORVARAUtils.IsMobile ());
+		} finally {
+			Screen.dpi = 440;
+		}
 	}
 
 	[Fact]

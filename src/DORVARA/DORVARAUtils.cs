@@ -166,8 +166,9 @@ namespace DORVARA{
 		/// A new MD5 instance per call; lowercase hex output.
 		/// </summary>
 		public static string GetMD5 (string input) {
-			MD5 md5Hash = MD5.Create();
-			return GetMD5(md5Hash, input);
+			using (MD5 md5Hash = MD5.Create()) {
+				return GetMD5(md5Hash, input);
+			}
 		}
 
 		#endregion
@@ -296,7 +297,11 @@ namespace DORVARA{
 			var dpi = Screen.dpi;
 			var w = Screen.width;
 			var h = Screen.height;
-			// Diagonal in inches; 1080x1920 at 440 dpi gives about 5.
+			// Diagonal in inches; 1080x1920 at 440 dpi gives about 5. Screen.dpi can be 0, which
+			// gives 0, as in DP.
+			if (dpi == 0) {
+				return 0;
+			}
 			var width = Math.Sqrt(w * w + h * h) / dpi;
 			return Convert.ToInt32(width);
 		}

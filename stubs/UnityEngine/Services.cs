@@ -181,7 +181,7 @@ namespace UnityEngine
 	}
 
 	// Calls the static method of the C# class whose full name is the Java class name.
-	public class AndroidJavaClass
+	public class AndroidJavaClass : IDisposable
 	{
 		readonly Type type;
 
@@ -193,6 +193,11 @@ namespace UnityEngine
 		public void CallStatic (string methodName, params object[] args)
 		{
 			type.GetMethod (methodName).Invoke (null, args);
+		}
+
+		// No Java class handle to release.
+		public void Dispose ()
+		{
 		}
 	}
 

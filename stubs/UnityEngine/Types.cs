@@ -186,7 +186,8 @@ namespace UnityEngine
 
 		public static int height { get { return 1920; } }
 
-		public static float dpi { get { return 440; } }
+		// 0 where a device does not report it; tests set it.
+		public static float dpi = 440;
 	}
 
 	public enum KeyCode { None, Escape }
