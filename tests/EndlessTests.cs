@@ -11,7 +11,7 @@ using Xunit;
 public class EndlessTests : GameTest
 {
 	[Fact]
-	public void G1_TheBallBouncesOnItsColourAndTapsTurnThePolygon ()
+	public void TheBallBouncesOnItsColourAndTapsTurnThePolygon ()
 	{
 		Start ();
 		Bounce ();
@@ -29,7 +29,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G2_EveryFiveBouncesThePolygonGetsASide ()
+	public void EveryFiveBouncesThePolygonGetsASide ()
 	{
 		Start ();
 		for (int i = 0; i < 5; i++) {
@@ -46,7 +46,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G3_AWrongColourEndsTheGameWithItsScore ()
+	public void AWrongColourEndsTheGameWithItsScore ()
 	{
 		Start ();
 		Bounce ();
@@ -78,7 +78,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G4_TheTutorialWaitsForALeftThenARightTapOnTheFirstRunOnly ()
+	public void TheTutorialWaitsForALeftThenARightTapOnTheFirstRunOnly ()
 	{
 		Start (tutorialDone: false);
 		Assert.NotNull (GameObject.Find ("GuideLeft"));
@@ -101,7 +101,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G5_PauseFreezesAndHidesTheBallAndResumeGoesOn ()
+	public void PauseFreezesAndHidesTheBallAndResumeGoesOn ()
 	{
 		Start ();
 		var ball = Ball.ShareInstance;
@@ -127,7 +127,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G10_PanelChangesAndLevelsSendTheirEvents ()
+	public void PanelChangesAndLevelsSendTheirEvents ()
 	{
 		StartLevel ("1");
 		Assert.Equal (new [] {
@@ -137,7 +137,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G11_TheBackgroundSchedulesNineRemindersAndComingBackCancelsThem ()
+	public void TheBackgroundSchedulesNineRemindersAndComingBackCancelsThem ()
 	{
 		Start ();
 		Assert.Contains ("reminders cancelled", output.ToString ());
@@ -154,7 +154,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G12_TheMusicStartsOnceAndOutlivesSceneLoads ()
+	public void TheMusicStartsOnceAndOutlivesSceneLoads ()
 	{
 		Start ();
 		Run ("click PauseButton", "click HomeButton", "click LevelModeButton", "wait 0.1", "click HomeSprite", "wait 0.1");
@@ -164,7 +164,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G13_G14_TheLogoStepsThroughItsColoursWithItsLettersSpaced ()
+	public void TheLogoStepsThroughItsColoursWithItsLettersSpaced ()
 	{
 		Start ();
 		Run ("click PauseButton", "click HomeButton");
@@ -184,7 +184,7 @@ public class EndlessTests : GameTest
 	[Theory]
 	[InlineData (TextAnchor.UpperLeft, "0 15 10 0 15 30")]
 	[InlineData (TextAnchor.LowerRight, "-10 5 10 -20 -5 10")]
-	public void G14_EachLineIsAnchoredByItsAlignment (TextAnchor alignment, string glyphs)
+	public void EachLineIsAnchoredByItsAlignment (TextAnchor alignment, string glyphs)
 	{
 		var text = new GameObject ("Spaced", typeof (RectTransform), typeof (Text), typeof (LetterSpacing)).GetComponent<Text> ();
 		text.fontSize = 10;
@@ -196,7 +196,7 @@ public class EndlessTests : GameTest
 	}
 
 	[Fact]
-	public void G15_APanelButtonPlaysThePopSound ()
+	public void APanelButtonPlaysThePopSound ()
 	{
 		Start ();
 		Miss ();

@@ -11,7 +11,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void G6_LevelSelectStartsLevelsFromTheirArguments ()
+	public void LevelSelectStartsLevelsFromTheirArguments ()
 	{
 		StartLevel ("1");
 		// 3_0_2_3: three sides, SameColor with two palette colours in turn, three bounces.
@@ -49,7 +49,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void G7_ReachingTheTargetCompletesTheLevelAndUnlocksTheNext ()
+	public void ReachingTheTargetCompletesTheLevelAndUnlocksTheNext ()
 	{
 		StartLevel ("1");
 		for (int i = 0; i < 3; i++) {
@@ -79,7 +79,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void G8_AWrongColourFailsTheLevel ()
+	public void AWrongColourFailsTheLevel ()
 	{
 		StartLevel ("1");
 		Miss ();
@@ -102,7 +102,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void G9_ShareButtonsSendTheirEvents ()
+	public void ShareButtonsSendTheirEvents ()
 	{
 		StartLevel ("1");
 		Miss ();

@@ -21,13 +21,13 @@ public class LibraryTests : GameTest
 	[InlineData ("1000000000000000000000000", "1MBB")]
 	[InlineData ("1000000000000000000000000000", "1BBB")]
 	[InlineData ("0", "0")]
-	public void L1_MoneyTakesASuffixEveryThreeDigits (string money, string shown)
+	public void MoneyTakesASuffixEveryThreeDigits (string money, string shown)
 	{
 		Assert.Equal (shown, DORVARAUtils.MoneyForDisplay (decimal.Parse (money, CultureInfo.InvariantCulture)));
 	}
 
 	[Fact]
-	public void L1_DotsAndTheLineBreak ()
+	public void MoneyWithDotsAndALineBreak ()
 	{
 		Assert.Equal ("1.2M", DORVARAUtils.MoneyForDisplay (1234567m, 1));
 		Assert.Equal (12.5.ToString ("F2"), DORVARAUtils.MoneyForDisplay (12.5m, 2));
@@ -36,7 +36,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L2_TimestampsToAndFromUnixSeconds ()
+	public void TimestampsToAndFromUnixSeconds ()
 	{
 		var noon = new DateTime (2026, 12, 13, 12, 0, 0, DateTimeKind.Utc);
 		Assert.Equal (1797163200, DORVARAUtils.ConvertToTimestamp (noon));
@@ -44,7 +44,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L3_AspectFitAndFillNeverEnlarge ()
+	public void AspectFitAndFillNeverEnlarge ()
 	{
 		var inside = new Vector2 (50, 20);
 		Assert.Equal (inside, DORVARAUtils.GetAspectSizeFit (inside, new Vector2 (100, 100)));
@@ -54,7 +54,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L4_L5_Md5AndTheCurrencySymbol ()
+	public void Md5AndTheCurrencySymbol ()
 	{
 		Assert.Equal ("5d41402abc4b2a76b9719d911017c592", DORVARAUtils.GetMD5 ("hello"));
 		var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone ();
@@ -69,7 +69,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L6_EncryptionRoundTripsAsHexBase64AndBytes ()
+	public void EncryptionRoundTripsAsHexBase64AndBytes ()
 	{
 		string hex = DORVARAUtils.Encrypt ("secret ü", "key12345");
 		Assert.Matches ("^([0-9A-F]{16})+$", hex);
@@ -81,7 +81,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L7_ScreenFiguresOfThePhone ()
+	public void ScreenFiguresOfThePhone ()
 	{
 		Assert.Equal (3, DORVARAUtils.DP ());
 		Assert.Equal (440, DORVARAUtils.DPI ());
@@ -99,7 +99,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L8_AScreenshotIsAPngOfTheScreensSize ()
+	public void AScreenshotIsAPngOfTheScreensSize ()
 	{
 		string saved = null;
 		DORVARAUtils.ScreenShot (path => saved = path);
@@ -112,7 +112,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L9_UrlsEscapeTheirValues ()
+	public void UrlsEscapeTheirValues ()
 	{
 		var values = new Dictionary<string, object> { { "text", "a b&c" }, { "n", 3 } };
 		Assert.Equal ("http://x.org/s?text=a+b%26c&n=3", DORVARAUtils.MakeURLByParams ("http://x.org/s", values));
@@ -120,7 +120,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L11_L12_StreamingAssetsPathAndADeepClone ()
+	public void StreamingAssetsPathAndADeepClone ()
 	{
 		Assert.Equal ("jar:file://" + Application.dataPath + "!/assets/", DORVARAUtils.StreamingAssetsPath ());
 		var list = new List<int[]> { new [] { 1, 2 } };
@@ -131,7 +131,7 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void L13_APrefabFromResourcesComesAFrameLater ()
+	public void APrefabFromResourcesComesAFrameLater ()
 	{
 		var prefab = Engine.Prefab (new GameObject ("Coin"));
 		Resources.assets ["Coin"] = prefab;
