@@ -14,8 +14,7 @@ public class AnalyticsManager : MonoBehaviour {
 			// and is replaced.
 			if(!sharedInstance)
 			{
-				GameObject gameObject0 = new GameObject("_AnalyticsManager");
-				sharedInstance = gameObject0.AddComponent<AnalyticsManager>();
+				sharedInstance = new GameObject("_AnalyticsManager").AddComponent<AnalyticsManager>();
 			}
 			return sharedInstance;
 		}
@@ -66,9 +65,7 @@ public class AnalyticsManager : MonoBehaviour {
 	/// </summary>
 	public void LogLevelProcessStart(string levelMode, string levelGrade)
 	{
-		GameAnalyticsSDK.GAProgressionStatus status;
-		status = GameAnalyticsSDK.GAProgressionStatus.Start;
-		GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(status,levelMode,levelGrade);
+		GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start,levelMode,levelGrade);
 	}
 
 	public void LogLevelProcessComplete(string levelMode, string levelGrade)

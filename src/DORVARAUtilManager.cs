@@ -15,8 +15,7 @@ public class DORVARAUtilManager : MonoBehaviour {
 		get{
 			if(instance == null)
 			{
-				GameObject gameObject0 = new GameObject("_DORVARAUtilManager");
-				instance = gameObject0.AddComponent<DORVARAUtilManager>();
+				instance = new GameObject("_DORVARAUtilManager").AddComponent<DORVARAUtilManager>();
 			}
 			return instance;
 		}

@@ -12,8 +12,7 @@ public class DontDestroy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (!IsHaveMusicBk) {
-			clone = Instantiate(this.gameObject, transform.position, transform.rotation)
-				as GameObject; 
+			clone = Instantiate(this.gameObject, transform.position, transform.rotation);
 			IsHaveMusicBk = true;
 			clone.GetComponent<AudioSource> ().Play ();
 			// Only the instance that made the copy keeps it; on any other, clone is null.

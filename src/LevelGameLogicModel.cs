@@ -238,13 +238,13 @@ public class LevelGameLogicModel : LevelGameLogicBase
     }
     void ReportPrgress ()
     {
-        // The float multiply avoids integer division. Level 5 reports 0.5, 0.33, 0.25, 0.2 and
+        // Dividing by a float avoids integer division. Level 5 reports 0.5, 0.33, 0.25, 0.2 and
         // 0.17, and values above 1 are not clamped.
-        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_1", (level * 1f) / 10f);
-        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_2", (level * 1f) / 15f);
-        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_3", (level * 1f) / 20f);
-        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_4", (level * 1f) / 25f);
-        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_5", (level * 1f) / 30f);
+        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_1", level / 10f);
+        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_2", level / 15f);
+        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_3", level / 20f);
+        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_4", level / 25f);
+        SocialManager.ShareInstance.ReportAchievement ("ACHIEVEMENT_ID_5", level / 30f);
     }
 
     public void GoToNextLevel ()

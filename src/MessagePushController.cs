@@ -67,12 +67,11 @@ public class MessagePushController : MonoBehaviour
         if (paused) {
             var now = DateTime.Now;
             // Today at 09:00 plus one day gives tomorrow at 09:00. The later dates are based on
-            // that, so they fall 3, 5 and 7 days after today.
+            // that, so they fall 3 and 5 days after today.
             var notificationTime = new DateTime (now.Year, now.Month, now.Day, 9, 0, 0);
             notificationTime = notificationTime.AddDays (1);
             var notificationTime1 = notificationTime.AddDays (2);
             var notificationTime2 = notificationTime.AddDays (4);
-            var notificationTime3 = notificationTime.AddDays (6);
             //当天
             NotificationMessage (
                 "Don't hesitate! you can do better!",

@@ -122,9 +122,6 @@ public class Polygon : MonoBehaviour
     {
         ResetParent ();
 
-        float divide = 180f / sides;
-        float lastAngle = divide * 2;
-
         // The first half holds the edge lines and the second half holds the mask spokes from each
         // vertex to the centre.
         disppearCtrs = new Disappear[sides * 2];

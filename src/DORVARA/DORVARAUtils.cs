@@ -103,7 +103,7 @@ namespace DORVARA{
 		
 		public static DateTime ConvertTimestamp(long timestamp) {
 			// Returns local time, so it does not exactly reverse ConvertToTimestamp for UTC input.
-			return new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds(timestamp).ToLocalTime();
+			return Epoch.AddSeconds(timestamp).ToLocalTime();
 		}
 		
 		#endregion
@@ -229,8 +229,7 @@ namespace DORVARA{
 
 		public static MemoryStream  InitEncrypt (string pToEncrypt, string sKey)
 		{
-			byte[] inputByteArray  = Encoding.UTF8.GetBytes(pToEncrypt);;
-			return InitEncrypt (inputByteArray, sKey);
+			return InitEncrypt (Encoding.UTF8.GetBytes(pToEncrypt), sKey);
 		}
 
 		/// <summary>
@@ -240,13 +239,12 @@ namespace DORVARA{
 		public static MemoryStream  InitEncrypt (byte[] byteToEncrypt, string sKey)
 		{
 			DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-			byte[] inputByteArray = byteToEncrypt;
 			des.Key = System.Text.UTF8Encoding.ASCII.GetBytes(sKey);
 			des.IV = System.Text.UTF8Encoding.ASCII.GetBytes(sKey);
 			MemoryStream ms = new MemoryStream();
 			CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(), 
 			                                   CryptoStreamMode.Write);
-			cs.Write(inputByteArray, 0, inputByteArray.Length);
+			cs.Write(byteToEncrypt, 0, byteToEncrypt.Length);
 			// Writes the padded last block; without it the output is short.
 			cs.FlushFinalBlock();
 			cs.Dispose();
@@ -280,13 +278,11 @@ namespace DORVARA{
 		
 		public static int DP(){
 			// Dots per 160-dpi unit, rounded; Screen.dpi can be 0, which gives 0.
-			int dp = Convert.ToInt32(DPI() / 160);
-			return dp;
+			return Convert.ToInt32(DPI() / 160);
 		}
 		
 		public static float DPI() {
-			var dpi = Screen.dpi;
-			return dpi;
+			return Screen.dpi;
 		}
 		
 		public static bool IsRetina() {
