@@ -10,7 +10,7 @@ public class LevelManager : MonoBehaviour
     {
         //We will be working with mouse down, so we have to override it
         MadSprite.Action action = delegate(MadSprite sprite) {
-            LoadLevelSelectScreen ();
+            LoadHomeScreen ();
         };
         // The same handler is set for tap and added to mouse-down, and it loads the scene named
         // Home.
@@ -23,7 +23,7 @@ public class LevelManager : MonoBehaviour
     {
     }
 
-    void LoadLevelSelectScreen ()
+    void LoadHomeScreen ()
     {
         MadLevel.LoadLevelByName ("Home");
     }
