@@ -11,8 +11,7 @@ public class SocialManager : MonoBehaviour {
 	public static SocialManager ShareInstance {
 		get {
 			if (!shareInstance) {
-				GameObject gameObject0 = new GameObject ("_SocialManager");
-				shareInstance = gameObject0.AddComponent<SocialManager> ();
+				shareInstance = new GameObject ("_SocialManager").AddComponent<SocialManager> ();
 			}
 			return shareInstance;
 		}
